@@ -114,7 +114,6 @@ public class InventoryFolder : MonoBehaviour
             {
                 if (inventory[i].Equals(targetItem))
                 {
-                    Destroy(inventoryItems[i]);
                     inventory[i] = null;
                     inventoryItems[i].Disable();
                     return;

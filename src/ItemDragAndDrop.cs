@@ -98,6 +98,7 @@ public class ItemDragAndDrop : MonoBehaviour, IPointerClickHandler
         worldObject = gameObj_;
         GetComponent<Image>().sprite = spriteDisplayed;
         GetComponent<Image>().enabled = true;
+        enabled = true;
         
     }
 

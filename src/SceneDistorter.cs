@@ -116,6 +116,7 @@ public class SceneDistorter : MonoBehaviour
         colorAdjustments.saturation.value = COLADJtargetSaturation;
         paniniProjection.distance.value = PANINItargetDistance;
         chromaticAberration.intensity.value = ABERtargetIntensity;
+        lensDistortion.intensity.value = LENStargetIntensity;
 
         currentDistortion = targetLevel;
     }
