@@ -1,6 +1,5 @@
 // The engine's part of the game: the assets, made once, and the office scene, built as the editor's scene
 // file would create its objects and set their fields.
-using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -27,7 +26,7 @@ public static class Office
         };
         profile = new VolumeProfile();
         profile.components.AddRange(new VolumeComponent[] { new FilmGrain(), new ColorAdjustments(), new PaniniProjection(), new ChromaticAberration(), new LensDistortion() });
-        liquidMaterial = new Material { name = "Liquid" };
+        liquidMaterial = new Material();
         itemSprites = new List<ItemSpritePair>();
         foreach (string item in new[] { "USB", "Paper", "Cup" })
             itemSprites.Add(new ItemSpritePair { itemName = item, itemSprite = new Sprite { name = item } });

@@ -65,7 +65,7 @@ public class GameObject : Object
 {
     public List<Component> components = new List<Component>();
     public Transform transform;
-    public string tag = "Untagged";
+    public string tag;
     public bool activeSelf = true;
 
     public GameObject(string name, params Type[] types)

@@ -115,7 +115,7 @@ public class JobTests
     [Fact]
     public void CollectingAllTheTrashFreesHenry()
     {
-        Do("goto Trash 1", "press E");
+        Assert.Contains("NPCs freed: 0", Do("goto Henry", "press E", "goto Trash 1", "press E"));
         Assert.False(Find("Trash 1").activeSelf);
         Assert.False(Game.GetTask("Henry").isTaskFinished);
         Assert.Contains("NPCs freed: 1", Do("goto Trash 2", "press E"));
@@ -142,6 +142,7 @@ public class JobTests
     public void ThePictureDegradesLevelByLevel()
     {
         Game.loopDuration = 8f;
+        Game.sceneDistorter.fadeDuration = .99f;
         Assert.Contains("picture: level 1, film grain 0.33", Do("wait 3.1"));
         Game.sceneDistorter.volume.profile.TryGet(out LensDistortion lens);
         Assert.Equal(-.5f / 3, lens.intensity.value, 4);
