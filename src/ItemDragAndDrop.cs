@@ -31,6 +31,7 @@ public class ItemDragAndDrop : MonoBehaviour, IPointerClickHandler
         if(equipped) UnequipItem();
 
         inventoryManager.GetComponent<InventoryFolder>().ItemRemoved(ItemName);
+        worldObject.transform.parent = null;
         worldObject.transform.position = mainCamera.position + mainCamera.forward * distanceFromCam;
         worldObject.SetActive(true);
 

@@ -6,6 +6,8 @@ public class VFXExplosion : MonoBehaviour
 
     void Start()
     {
-        gameObject.AddComponent<ParticleSystem>().Emit(particleCount);
+        ParticleSystem particles = gameObject.AddComponent<ParticleSystem>();
+        particles.Stop();
+        particles.Emit(particleCount);
     }
 }

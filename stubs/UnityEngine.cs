@@ -214,7 +214,13 @@ public class Rigidbody : Component { public bool useGravity, isKinematic; }
 public class Collider : Component { public bool enabled = true; }
 public class BoxCollider : Collider { public Vector3 size = new Vector3(1, 1, 1); }
 
-public class ParticleSystem : Component { public int particleCount; public void Emit(int count) => particleCount += count; }
+public class ParticleSystem : Component
+{
+    public int particleCount;
+    public bool isPlaying = true;
+    public void Emit(int count) => particleCount += count;
+    public void Stop() => isPlaying = false;
+}
 
 public struct RaycastHit { public Collider collider; public float distance; }
 

@@ -59,6 +59,9 @@ public class JobTests
     {
         Assert.Contains("[] [] [] [] []\nheld:  ", Do("goto Paper", "press E", "click 0 left", "click 0 right"));
         Assert.NotNull(Find("Paper").GetComponent<Rigidbody>());
+        Vector3 dropped = Find("Paper").transform.position;
+        Do("goto Simon");
+        Assert.Equal(dropped.ToString(), Find("Paper").transform.position.ToString());
         Assert.Contains("[Paper*] []", Do("goto Paper", "press E", "click 0 left"));
     }
 
@@ -97,6 +100,7 @@ public class JobTests
         Do("goto Light Switch", "press E", "goto USB", "press E", "click 0 left", "goto Computer", "press E", "press E");
         Assert.True(Game.GetTask("Simon").isTaskFinished);
         Assert.Equal(50, Find("Computer").GetComponent<ParticleSystem>().particleCount);
+        Assert.False(Find("Computer").GetComponent<ParticleSystem>().isPlaying);
     }
 
     [Fact]
