@@ -36,7 +36,7 @@ public class InventoryFolder : MonoBehaviour
         elementRectTransform = GetComponent<RectTransform>();
         activated= false;
         elementRectTransform.anchoredPosition = new Vector2(maxChange, 0);
-        change = 30f;
+        change = maxChange;
     }
 
     void Update()
