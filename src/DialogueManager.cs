@@ -31,7 +31,7 @@ public class DialogueManager : MonoBehaviour
 
         NPC_name.text = npcName;
         MiniTask_SO task = GameManager.Instance.GetTask(npcName);
-        profilePicture.sprite = GameManager.Instance.GetTask(npcName).isTaskFinished ? task.happySprite : task.sadSprite;
+        profilePicture.sprite = task.isTaskFinished ? task.happySprite : task.sadSprite;
         dialogueText.text = text;
 
         currentSpeaker = speaker;
